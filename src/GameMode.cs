@@ -1,0 +1,4 @@
+public enum GameMode
+{
+	continuousPlay, buildingTraffic, timeTrial, move100, fire, largeFire
+}
