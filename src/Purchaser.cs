@@ -609,7 +609,7 @@ checkForUnlockedLevels();
         }
 		 else if (String.Equals(args.purchasedProduct.definition.id, gibraltar, StringComparison.Ordinal))
         {
-	       PlayerPrefs.SetInt("playerOwns_gibraltar", 1);
+	       PlayerPrefs.SetInt("playerOwns_Gibraltar", 1);
 		   Gibraltar_buy.SetActive(false);
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
         }

@@ -84,12 +84,12 @@ public class UIControl_ChooseLevel : MonoBehaviour {
 
 
         panelRectTransform = GetComponent<RectTransform>();
-        if (PlayerPrefs.GetInt("PlayerOwns_TorontoIsland") == 1) {
+        if (PlayerPrefs.GetInt("playerOwns_TorontoIsland") == 1) {
             if (TorontoIsland_buy != null) {
                 TorontoIsland_buy.SetActive(false);
             }
         }
-        if (PlayerPrefs.GetInt("PlayerOwns_Castlegar") == 1) {
+        if (PlayerPrefs.GetInt("playerOwns_Castlegar") == 1) {
             if (Castlegar_buy != null) {
                 Castlegar_buy.SetActive(false);
                 }
@@ -101,45 +101,45 @@ public class UIControl_ChooseLevel : MonoBehaviour {
             }
         }
 
-        if (PlayerPrefs.GetInt("PlayerOwns_RockyMountain") == 1) {
+        if (PlayerPrefs.GetInt("playerOwns_RockyMountain") == 1) {
             if (RockyMountain_buy != null) {
                 RockyMountain_buy.SetActive(false);
             }
         }
 
-        if (PlayerPrefs.GetInt("PlayerOwns_LaGuardia") == 1) {
+        if (PlayerPrefs.GetInt("playerOwns_LaGuardia") == 1) {
             if (LaGuardia_buy != null) {
                 LaGuardia_buy.SetActive(false);
             }
         }
 
-        if (PlayerPrefs.GetInt("PlayerOwns_Vancouver") == 1) {
+        if (PlayerPrefs.GetInt("playerOwns_Vancouver") == 1) {
             if (Vancouver_buy != null) {
                 Vancouver_buy.SetActive(false);
             }
         }
 
-        if (PlayerPrefs.GetInt("PlayerOwns_LosAngeles") == 1) {
+        if (PlayerPrefs.GetInt("playerOwns_LosAngeles") == 1) {
             if (LosAngeles_buy != null) {
                 LosAngeles_buy.SetActive(false);
             }
         }
-        if (PlayerPrefs.GetInt("PlayerOwns_Seattle") == 1) {
+        if (PlayerPrefs.GetInt("playerOwns_Seattle") == 1) {
             if (Seattle_buy != null) {
                 Seattle_buy.SetActive(false);
             }
         }
-        if (PlayerPrefs.GetInt("PlayerOwns_Gibraltar") == 1) {
+        if (PlayerPrefs.GetInt("playerOwns_Gibraltar") == 1) {
             if (Gibraltar_buy != null) {
                 Gibraltar_buy.SetActive(false);
             }
         }
-        if (PlayerPrefs.GetInt("PlayerOwns_SanDiego") == 1) {
+        if (PlayerPrefs.GetInt("playerOwns_SanDiego") == 1) {
             if (SanDiego_buy != null) {
                 SanDiego_buy.SetActive(false);
             }
         }
-        if (PlayerPrefs.GetInt("PlayerOwns_Dallas") == 1) {
+        if (PlayerPrefs.GetInt("playerOwns_Dallas") == 1) {
             if (Dallas_buy != null) {
                 Dallas_buy.SetActive(false);
             }
@@ -239,25 +239,25 @@ public class UIControl_ChooseLevel : MonoBehaviour {
 
         }
         else if (chosenAdvertisement == "Seattle"){
-            Airport_Boston_Image.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
+            Airport_Seattle_Image.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
             AirportName.text = "Try Seattle!";
             AirportDescription.text = "Heavy traffic\n3 parallel runways\n12 gates";
 
         }
         else if (chosenAdvertisement == "Gibraltar"){
-            Airport_Boston_Image.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
+            Airport_Gibraltar_Image.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
             AirportName.text = "Try Gibraltar!";
             AirportDescription.text = "Single runway\nvehicle crossing!\na deadly backtrack";
 
         }
         else if (chosenAdvertisement == "SanDiego"){
-            Airport_Boston_Image.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
+            Airport_SanDiego_Image.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
             AirportName.text = "Try San Diego!";
             AirportDescription.text = "A single runway\nheavy traffic\n12 gates";
 
         }
         else if (chosenAdvertisement == "Dallas"){
-            Airport_Boston_Image.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
+            Airport_Dallas_Image.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
             AirportName.text = "Try Dallas!";
             AirportDescription.text = "A complex airport\nmany conflict points\n5 crossing runways\n12 gates";
 
@@ -433,8 +433,8 @@ public class UIControl_ChooseLevel : MonoBehaviour {
             int second = PlayerPrefs.GetInt("bfs9_second");
             correctCode = first - second;
             if (correctCode == 81860003) {
-                PlayerPrefs.SetInt("playerOwns_Seattle", 1);
-                seattle_mas.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 5700);
+                PlayerPrefs.SetInt("playerOwns_Gibraltar", 1);
+                gibraltar_mas.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 5700);
             }
         }
         if ((PlayerPrefs.HasKey("bfs10_first")) && (PlayerPrefs.HasKey("bfs10_second"))) {

@@ -24,6 +24,8 @@ public static class World
 		GameManager.firstPlay = true;
 		GateManager.waitingAircraftApron1 = GateManager.waitingAircraftApron2 = null;
 		UnityPurchasing.testStorePays = false;
+		// no shop server: requests are refused on this machine
+		Environment.SetEnvironmentVariable("SHOP_SERVER", "http://127.0.0.1:1");
 		log = new StringWriter();
 		Console.SetOut(log);
 		Scenes.Register();

@@ -265,7 +265,7 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.deltaTime = frameTime;
-			Time.time += frameTime;
+			Time.time = (float)(frameCount * (double)frameTime);
 			Input.NextFrame();
 			MonoBehaviour[] live = objects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<MonoBehaviour>()).ToArray();
 			foreach (MonoBehaviour b in live)
