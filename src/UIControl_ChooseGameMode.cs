@@ -426,10 +426,9 @@ public class UIControl_ChooseGameMode : MonoBehaviour
 
     //// Fire MODE
     public void selectFire() {
-      // GameManager.gameMode carries the fire mode into the scene. The loader that runs picks the
-      // scene only from the airport.
+      // GameManager.gameMode carries the fire mode into the scene.
       GameManager.gameMode = GameMode.fire;
-      StartCoroutine(Move100Coroutine());
+      StartCoroutine(FireCoroutine());
 
     }
 
@@ -486,10 +485,9 @@ public class UIControl_ChooseGameMode : MonoBehaviour
 
     //// LargeFire MODE
     public void selectLargeFire() {
-      // GameManager.gameMode carries the large-fire mode into the scene. The loader that runs
-      // picks the scene only from the airport.
+      // GameManager.gameMode carries the large-fire mode into the scene.
       GameManager.gameMode = GameMode.largeFire;
-      StartCoroutine(Move100Coroutine());
+      StartCoroutine(LargeFireCoroutine());
 
     }
 
