@@ -11,6 +11,7 @@ public class GetPrices : MonoBehaviour
 
 	public void refresh()
     {
+		StartCoroutine(GetAllItems());
     }
 
 	/// <summary>
