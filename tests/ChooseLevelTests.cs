@@ -22,9 +22,9 @@ public class ChooseLevelTests
 	{
 		World.Fresh();
 		GameManager.forMobile = true;
-		PlayerPrefs.SetInt("playerOwns_Castlegar", 1);
+		PlayerPrefs.SetInt("playerOwns_Dallas", 1);
 		World.Open("ChooseLevel");
-		Assert.False(Buy("Castlegar").activeSelf);
+		Assert.False(Buy("Dallas").activeSelf);
 		Assert.True(Buy("Boston").activeSelf);
 		foreach (string airport in Scenes.buyNames)
 		{
