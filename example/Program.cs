@@ -45,9 +45,9 @@ public static class Program
 			case "wait": Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); return;
 			case "show": Show(); return;
 			case "key": Input.Press(Enum.Parse<KeyCode>(words[1], true)); return;
-			case "click": Object(words[1]).GetComponent<Button>().onClick.Invoke(); return;
+			case "click": SceneObject(words[1]).GetComponent<Button>().onClick.Invoke(); return;
 			case "set":
-				GameObject target = Object(words[1]);
+				GameObject target = SceneObject(words[1]);
 				string value = string.Join(' ', words.Skip(2));
 				if (target.GetComponent<InputField>() != null) target.GetComponent<InputField>().text = value;
 				else target.GetComponent<Slider>().value = float.Parse(value, CultureInfo.InvariantCulture);
@@ -60,7 +60,7 @@ public static class Program
 			Console.WriteLine("Unknown command or object: " + string.Join(' ', words));
 	}
 
-	static GameObject Object(string name)
+	static GameObject SceneObject(string name)
 	{
 		GameObject go = GameObject.Find(name);
 		if (go == null) throw new ArgumentException("no active object " + name + " in the scene");
@@ -85,7 +85,7 @@ public static class Program
 
 	static object Argument(Type type, string arg)
 	{
-		if (type == typeof(GameObject)) return Object(arg);
+		if (type == typeof(GameObject)) return SceneObject(arg);
 		return Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
 	}
 
