@@ -38,7 +38,6 @@ public static class Program
 
 	static void Command(string[] words)
 	{
-		string rest = string.Join(' ', words.Skip(1));
 		switch (words[0])
 		{
 			case "load": Engine.LoadScene(words[1]); return;
