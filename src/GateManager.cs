@@ -15,21 +15,23 @@ public class GateManager : MonoBehaviour
 
 
 	/// <summary>
-	/// Marks every gate free; calling it again replaces the Gate objects and drops any taken flags.
+	/// Marks every gate free and no aircraft waiting; calling it again replaces the Gate objects and drops any taken
+	/// flags.
 	/// </summary>
 	public static void initialize()
 	{
 		gate1 = new Gate(false,1); gate2 = new Gate(false,2); gate3 = new Gate(false,3); gate4 = new Gate(false,4);
 		gate5 = new Gate(false,5); gate6 = new Gate(false,6); gate7 = new Gate(false,7); gate8 = new Gate(false,8);
 		gate9 = new Gate(false,9); gate10 = new Gate(false,10); gate11 = new Gate(false,11); gate12 = new Gate(false,12);
+		waitingAircraftApron1.Clear(); waitingAircraftApron2.Clear();
 	}
 
 	/// <summary>
-	/// Only one waiting aircraft per apron is held; a second one that finds all gates taken
-	/// replaces the first.
+	/// The aircraft waiting on each apron, in the order they found all its gates taken; a freed gate goes to the
+	/// first.
 	/// </summary>
-	public static GameObject waitingAircraftApron1;
-	public static GameObject waitingAircraftApron2;
+	public static List<GameObject> waitingAircraftApron1 = new List<GameObject>();
+	public static List<GameObject> waitingAircraftApron2 = new List<GameObject>();
 
 	/// <summary>
 	/// Gives the aircraft a random free gate on its apron, or stops it with gate 0 to wait.
@@ -46,7 +48,7 @@ public class GateManager : MonoBehaviour
 				&& gate10.taken && gate11.taken && gate12.taken)
 			{
 				aircraft.speed = aircraft.speedAssigned = 0;  //stop and wait
-				waitingAircraftApron1 = ac;
+				waitingAircraftApron1.Add(ac);
 				aircraft.gate = 0;
 			}
 			else
@@ -87,7 +89,7 @@ public class GateManager : MonoBehaviour
 				Debug.Log("all apron 1 gates taken " + aircraft.aircraftPath.path);
 
 				aircraft.speed = aircraft.speedAssigned = 0;  //stop and wait
-				waitingAircraftApron1 = ac;
+				waitingAircraftApron1.Add(ac);
 				aircraft.gate = 0;
 			}
 			else
@@ -117,7 +119,7 @@ public class GateManager : MonoBehaviour
 			{
 				Debug.Log("all apron 2 gates taken ");
 				aircraft.speed = aircraft.speedAssigned = 0;  //stop and wait
-				waitingAircraftApron2 = ac;
+				waitingAircraftApron2.Add(ac);
 				aircraft.gate = 0;
 			}
 			else
@@ -204,25 +206,25 @@ public class GateManager : MonoBehaviour
 			"   6-" + gate6.taken + "   7-" + gate7.taken + "    8-" + gate8.taken + "    9-" + gate9.taken + "   10-" + gate10.taken
 			+ "    11-" + gate11.taken + "    12-" + gate12.taken);
 
-		if (aircraft.apron == 1 && waitingAircraftApron1 != null)
+		if (aircraft.apron == 1 && waitingAircraftApron1.Count > 0)
 		{
-			Debug.Log ("waitingAircraftApron1 " + waitingAircraftApron1);
+			Debug.Log ("waitingAircraftApron1 " + waitingAircraftApron1[0]);
 			// From here aircraft refers to the waiting plane, so the apron 2 check below reads
 			// that plane's apron.
-			aircraft = waitingAircraftApron1.GetComponent<Aircraft>();
-			// This runs before the field is cleared, so if no gate is free the plane is stored
-			// again and then cleared below.
-			GateManager.assignAvailableGate(waitingAircraftApron1);
-			waitingAircraftApron1 = null;
+			aircraft = waitingAircraftApron1[0].GetComponent<Aircraft>();
+			// This runs before the plane leaves the head of the queue, so if no gate is free the
+			// plane queues again at the back.
+			GateManager.assignAvailableGate(waitingAircraftApron1[0]);
+			waitingAircraftApron1.RemoveAt(0);
 			// Restores the taxi speed even when assignAvailableGate has just set it to 0.
 			aircraft.speedAssigned = aircraft.taxiSpeed;
 			Debug.Log("Line127 waiting aircraft apron 1 dealt with, given gate " + aircraft.gate.ToString());
 		}
-		if (aircraft.apron ==2 && waitingAircraftApron2 != null)
+		if (aircraft.apron ==2 && waitingAircraftApron2.Count > 0)
 		{
-			aircraft = waitingAircraftApron2.GetComponent<Aircraft>();
-			GateManager.assignAvailableGate(waitingAircraftApron2);
-			waitingAircraftApron2 = null;
+			aircraft = waitingAircraftApron2[0].GetComponent<Aircraft>();
+			GateManager.assignAvailableGate(waitingAircraftApron2[0]);
+			waitingAircraftApron2.RemoveAt(0);
 			aircraft.speedAssigned = aircraft.taxiSpeed;
 			Debug.Log("Line135 waiting aircraft apron 2 dealt with, given gate " + aircraft.gate.ToString());
 		}

@@ -38,10 +38,10 @@ public class AirportTests
 	}
 
 	[Fact]
-	public void WithEveryGateTakenTheAircraftWaitsUntilOneIsFreed()
+	public void WithEveryGateTakenTheAircraftWaitInTurnUntilGatesAreFreed()
 	{
 		OpenAirport("Boston");
-		GameObject waiting = Go("aircraft2");
+		GameObject waiting = Go("aircraft2"), next = Go("aircraft1");
 		Aircraft plane = Plane("aircraft2"), other = Plane("aircraft1");
 		int[] gates = Enumerable.Range(0, 7).Select(i => { GateManager.assignAvailableGate(waiting); return plane.gate; }).OrderBy(g => g).ToArray();
 		Assert.Equal(Enumerable.Range(6, 7), gates);
@@ -49,14 +49,20 @@ public class AirportTests
 		Assert.Equal(0, plane.gate);
 		Assert.Equal(0, plane.speed);
 		Assert.Equal(0, plane.speedAssigned);
-		Assert.Same(waiting, GateManager.waitingAircraftApron2);
-
 		other.apron = 2;
-		other.gate = 9;
-		GateManager.makeGateAvailable(Go("aircraft1"));
+		GateManager.assignAvailableGate(next);
+		Assert.Equal(new[] { waiting, next }, GateManager.waitingAircraftApron2);
+
+		GameObject leaving = new GameObject("aircraft3");
+		leaving.AddComponent<Aircraft>().apron = 2;
+		leaving.GetComponent<Aircraft>().gate = 9;
+		GateManager.makeGateAvailable(leaving);
 		Assert.Equal(9, plane.gate);
 		Assert.Equal(plane.taxiSpeed, plane.speedAssigned);
-		Assert.Null(GateManager.waitingAircraftApron2);
+		Assert.Equal(new[] { next }, GateManager.waitingAircraftApron2);
+		GateManager.makeGateAvailable(waiting);
+		Assert.Equal(9, other.gate);
+		Assert.Empty(GateManager.waitingAircraftApron2);
 	}
 
 	[Fact]
@@ -69,7 +75,7 @@ public class AirportTests
 		Assert.Equal(Enumerable.Range(1, 12), gates);
 		GateManager.assignAvailableGate(go);
 		Assert.Equal(0, Plane("aircraft2").gate);
-		Assert.Same(go, GateManager.waitingAircraftApron1);
+		Assert.Equal(new[] { go }, GateManager.waitingAircraftApron1);
 	}
 
 	[Fact]
