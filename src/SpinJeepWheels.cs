@@ -21,12 +21,14 @@ public class SpinJeepWheels : MonoBehaviour {
 		// departing.
 		if(jeepMotion.pushback || jeepMotion.state == "departing")
 		{
-			frontLeftWheel.transform.Rotate(jeepMotion.targetJeepWheelSpeed * Time.deltaTime, 0, 0);
-			frontRightWheel.transform.Rotate(jeepMotion.targetJeepWheelSpeed * Time.deltaTime, 0, 0);
-			midLeftWheel.transform.Rotate(jeepMotion.targetJeepWheelSpeed * Time.deltaTime, 0, 0);
-			midRightWheel.transform.Rotate(jeepMotion.targetJeepWheelSpeed * Time.deltaTime, 0, 0);
-			rearLeftWheel.transform.Rotate(jeepMotion.targetJeepWheelSpeed * Time.deltaTime, 0, 0);
-			rearRightWheel.transform.Rotate(jeepMotion.targetJeepWheelSpeed * Time.deltaTime, 0, 0);
+			// A tick stands for the 0.03 s interval, or for the whole frame when frames are longer.
+			float tickTime = Mathf.Max(Time.deltaTime, 0.03f);
+			frontLeftWheel.transform.Rotate(jeepMotion.targetJeepWheelSpeed * tickTime, 0, 0);
+			frontRightWheel.transform.Rotate(jeepMotion.targetJeepWheelSpeed * tickTime, 0, 0);
+			midLeftWheel.transform.Rotate(jeepMotion.targetJeepWheelSpeed * tickTime, 0, 0);
+			midRightWheel.transform.Rotate(jeepMotion.targetJeepWheelSpeed * tickTime, 0, 0);
+			rearLeftWheel.transform.Rotate(jeepMotion.targetJeepWheelSpeed * tickTime, 0, 0);
+			rearRightWheel.transform.Rotate(jeepMotion.targetJeepWheelSpeed * tickTime, 0, 0);
 		}
 
 	}

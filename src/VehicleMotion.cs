@@ -65,14 +65,17 @@ public class VehicleMotion : MonoBehaviour {
 	{			
 		if (moving)
 		{
-			transform.Translate(Vector3.forward * Time.deltaTime * vehicleSpeed );
+			// A tick stands for the 0.03 s interval, or for the whole frame when frames are longer, since a
+			// repeating Invoke runs at most once a frame.
+			float tickTime = Mathf.Max(Time.deltaTime, 0.03f);
+			transform.Translate(Vector3.forward * tickTime * vehicleSpeed );
 
-			wheel1.transform.Rotate(wheelSpeed * Time.deltaTime,0,0);
-			wheel2.transform.Rotate(wheelSpeed * Time.deltaTime,0,0);
+			wheel1.transform.Rotate(wheelSpeed * tickTime,0,0);
+			wheel2.transform.Rotate(wheelSpeed * tickTime,0,0);
 			if(wheel3 != null)
-				wheel3.transform.Rotate(wheelSpeed * Time.deltaTime,0,0);
+				wheel3.transform.Rotate(wheelSpeed * tickTime,0,0);
 			if(wheel4 != null)
-				wheel4.transform.Rotate(wheelSpeed * Time.deltaTime,0,0);
+				wheel4.transform.Rotate(wheelSpeed * tickTime,0,0);
 			
 		}
 

@@ -137,6 +137,16 @@ public class AirportTests
 			Engine.Run(seconds + 0.2f);
 			Assert.True(Distance(start, truck.transform.position) < 1);
 		}
+
+		// at 60 frames a second the 0.03 s ticks still cover the tanker's 98 units
+		World.Fresh();
+		Engine.frameTime = 1f / 60;
+		World.Open("Boston");
+		VehicleMotion tanker = World.Get<VehicleMotion>("tanker");
+		Vector3 from = tanker.transform.position;
+		tanker.moveOut();
+		Engine.Run(8);
+		Assert.Equal(98, Distance(from, tanker.transform.position), 0);
 	}
 
 	[Fact]

@@ -102,5 +102,6 @@ namespace UnityEngine
 		public const float Deg2Rad = MathF.PI / 180;
 		public static float Cos(float f) { return MathF.Cos(f); }
 		public static float Sin(float f) { return MathF.Sin(f); }
+		public static float Max(float a, float b) { return MathF.Max(a, b); }
 	}
 }

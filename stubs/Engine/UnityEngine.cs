@@ -238,7 +238,8 @@ namespace UnityEngine
 	/// <summary>What a host needs: the scene's objects, the frame loop, scene loads and the scenes it can build.</summary>
 	public static class Engine
 	{
-		public const float frameTime = 1f / 30;
+		/// <summary>A frame's length in game time; Reset sets it back to 1/30 s.</summary>
+		public static float frameTime = 1f / 30;
 		public static readonly List<GameObject> objects = new List<GameObject>();
 		public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		public static string sceneName = "";
@@ -327,7 +328,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects.ToArray()) DestroyNow(go);
 			timers.Clear(); coroutines.Clear(); loads.Clear(); toDestroy.Clear();
-			pendingScene = null; sceneName = ""; quit = false; frameCount = 0; Time.time = 0;
+			pendingScene = null; sceneName = ""; quit = false; frameCount = 0; Time.time = 0; frameTime = 1f / 30;
 			Input.Clear();
 			PlayerPrefs.DeleteAll();
 		}
