@@ -59,6 +59,7 @@ public class JeepMotion : MonoBehaviour {
 		// Resets to the spawn pose before following the aircraft, so each hook-up starts from the
 		// same place.
 		transform.position = startPos; transform.eulerAngles = startRot;
+		CancelInvoke("hideVehicle");
 		state = "connected";
 		targetJeepWheelSpeed = -300;
 	}

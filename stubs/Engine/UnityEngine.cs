@@ -195,6 +195,8 @@ namespace UnityEngine
 			Engine.timers.Add(new Engine.Timer(this, methodName, Time.time + time, repeatRate));
 		}
 
+		public void CancelInvoke(string methodName) { Engine.timers.RemoveAll(t => t.owner == this && t.method == methodName); }
+
 		/// <summary>Runs the routine up to its first yield now; the engine resumes it in later frames.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
