@@ -21,9 +21,10 @@ public class InitializeUGS: MonoBehaviour
 
             await UnityServices.InitializeAsync(options);
         }
-        catch (Exception)
+        catch (Exception exception)
         {
             // An error occurred during services initialization.
+            Debug.LogException(exception);
         }
     }
 }

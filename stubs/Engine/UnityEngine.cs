@@ -378,6 +378,7 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
+		public static void LogException(Exception exception) { Console.WriteLine(exception); }
 	}
 
 	/// <summary>Saved settings, held in memory for the run. A missing key reads 0.</summary>
