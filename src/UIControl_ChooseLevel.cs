@@ -194,6 +194,21 @@ public class UIControl_ChooseLevel : MonoBehaviour {
         } else {
             unpurchasedAirports.Add("Purchased");
         }
+        if (PlayerPrefs.GetInt("playerOwns_Gibraltar") != 1) {
+            unpurchasedAirports.Add("Gibraltar");
+        } else {
+            unpurchasedAirports.Add("Purchased");
+        }
+        if (PlayerPrefs.GetInt("playerOwns_SanDiego") != 1) {
+            unpurchasedAirports.Add("SanDiego");
+        } else {
+            unpurchasedAirports.Add("Purchased");
+        }
+        if (PlayerPrefs.GetInt("playerOwns_Dallas") != 1) {
+            unpurchasedAirports.Add("Dallas");
+        } else {
+            unpurchasedAirports.Add("Purchased");
+        }
         Debug.Log(unpurchasedAirports[0] + " " + unpurchasedAirports[1] + " " + unpurchasedAirports[2] + " " + unpurchasedAirports[3] + " " + unpurchasedAirports[4] + " " + unpurchasedAirports[5] + " " + unpurchasedAirports[6] + " " + unpurchasedAirports[7]);
         chosenAdvertisement = unpurchasedAirports[UnityEngine.Random.Range(0, unpurchasedAirports.Count)];
         Debug.Log("chosenAdvertisement = " + chosenAdvertisement);

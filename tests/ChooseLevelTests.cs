@@ -33,6 +33,8 @@ public class ChooseLevelTests
 		}
 		Assert.Equal(adHidden, World.At("ChooseLevel/Advertisement"));
 
+		// owning nothing, the advert always has an airport to offer
+		PlayerPrefs.SetInt("playerOwns_Dallas", 0);
 		World.Open("ChooseLevel");
 		string chosen = Screen().chosenAdvertisement;
 		Assert.Equal(shown, World.At("ChooseLevel/Advertisement"));
