@@ -34,11 +34,10 @@ public class UIControl_ChooseGameMode : MonoBehaviour
         emergenciesOption.SetActive(false);
         noEmergenciesText.text = "Emergencies are not available at Vancouver Harbour.";
       
-      }else if ((int)GameManager.airport==0){
+      }else if (GameManager.airport==Airport.KingstonJamaica){
 
         print("Jamaica chosen");
-        // This branch covers the airport whose enum value is 0. Emergencies stay hidden behind the
-        // notice unless the player owns at least one airport.
+        // Emergencies stay hidden behind the notice unless the player owns at least one airport.
         emergenciesOption.SetActive(false);
         noEmergenciesText.text = "Please buy at least one airport to unlock emergencies.";
         // Owning any one of the counted airports is enough to unlock emergencies. The count itself
