@@ -38,16 +38,14 @@ public class DoorScript : MonoBehaviour {
 	{
 		if (open)
 			{
-				Quaternion temp6 = Quaternion.Euler (0, doorOpenAngle, 0);
 				// The Slerp fraction is smooth times frame time, so the door eases in and never
 				// lands exactly on the target angle.
-				transform.localRotation = Quaternion.Slerp (transform.localRotation, temp6, smooth * Time.deltaTime);
+				transform.localRotation = Quaternion.Slerp (transform.localRotation, Quaternion.Euler (0, doorOpenAngle, 0), smooth * Time.deltaTime);
 
 			}
 		else
 			{
-			Quaternion temp61 = Quaternion.Euler(0,doorCloseAngle,0);
-			transform.localRotation = Quaternion.Slerp(transform.localRotation, temp61, smooth * Time.deltaTime);
+			transform.localRotation = Quaternion.Slerp(transform.localRotation, Quaternion.Euler(0,doorCloseAngle,0), smooth * Time.deltaTime);
 			}
 
 

@@ -29,17 +29,14 @@ public class GateHeightScript : MonoBehaviour {
 
 	void UpdateTest()
 	{
-		Quaternion temp2;
 		if (open)
 		{
-			temp2 = Quaternion.Euler(neutralAngle,0,0);
-			transform.localRotation = Quaternion.Slerp(transform.localRotation, temp2, smooth * Time.deltaTime);
+			transform.localRotation = Quaternion.Slerp(transform.localRotation, Quaternion.Euler(neutralAngle,0,0), smooth * Time.deltaTime);
 
 		}
 		else
 		{
-			temp2 = Quaternion.Euler(gateAngle,0,0);
-			transform.localRotation = Quaternion.Slerp(transform.localRotation, temp2, smooth * Time.deltaTime);
+			transform.localRotation = Quaternion.Slerp(transform.localRotation, Quaternion.Euler(gateAngle,0,0), smooth * Time.deltaTime);
 		}
 	}
 
