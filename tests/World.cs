@@ -22,7 +22,6 @@ public static class World
 		GameManager.emergencyRate = 0;
 		GameManager.forMobile = GameManager.enableMASiap = GameManager.allLevelsUnlocked = GameManager.fullMobileVersion = false;
 		GameManager.firstPlay = true;
-		GateManager.waitingAircraftApron1.Clear(); GateManager.waitingAircraftApron2.Clear();
 		UnityPurchasing.testStorePays = false;
 		// no shop server: requests are refused on this machine
 		Environment.SetEnvironmentVariable("SHOP_SERVER", "http://127.0.0.1:1");
